@@ -76,7 +76,8 @@ public class SceneUI : MonoBehaviour {
 		
 		else 
 			
-		{StartCoroutine (WaitAndDoGameOver (2.1f));}
+		{CancelInvoke ("Timer");
+			StartCoroutine (WaitAndDoGameOver (2.1f));}
 	}
 
 	IEnumerator WaitAndDoGameOver (float waitTime)
@@ -84,8 +85,7 @@ public class SceneUI : MonoBehaviour {
 
 		targetPlayer.SendMessage ("AnimalDied", true);
 
-							// stateCam limits the death sound and animation to the first of the
-							// repeated coroutine starts.
+							// stateCam limits the death sound and animation to one play.
 							if (stateCam == true) {
 						mainCamera.audio.clip = gameOverClip;
 						mainCamera.audio.pitch = 0.17F;

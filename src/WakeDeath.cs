@@ -20,9 +20,9 @@ public class WakeDeath : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		// Checked every frame, so the controls return as soon as no animation plays, including
-		// before Wake Up starts.
-		if (!animation.isPlaying){
+		// Checked every frame, so the controls return as soon as no animation plays once Wake Up
+		// has started.
+		if (!animation.isPlaying && !IsInvoking ("WakeAni")){
 			joystickHandle.SetActive (true);
 			guiWorking.SetActive(true);
 			cameraWake.gameObject.SetActive(false);

@@ -16,12 +16,12 @@ namespace UnityEngine {
 		public static Action<int> buildScene;
 		public static bool quit;
 		internal static int pending = -1;
-		internal class Timer { public float left; public Func<float> step; }
+		internal class Timer { public float left; public Func<float> step; public object key; }
 		internal static List<Timer> timers = new List<Timer> ();
 
 		// A step returns the scaled seconds to its next call, or -1 when it is done.
-		internal static void Every (float first, Func<float> step) {
-			timers.Add (new Timer { left = first, step = step });
+		internal static void Every (float first, Func<float> step, object key = null) {
+			timers.Add (new Timer { left = first, step = step, key = key });
 		}
 
 		public static void Frame (float seconds) {
@@ -137,11 +137,13 @@ namespace UnityEngine {
 
 	public class MonoBehaviour : Behaviour {
 		public void Invoke (string methodName, float time) {
-			Engine.Every (time, () => { Call (methodName, null); return -1; });
+			Engine.Every (time, () => { Call (methodName, null); return -1; }, (this, methodName));
 		}
 		public void InvokeRepeating (string methodName, float time, float repeatRate) {
-			Engine.Every (time, () => { Call (methodName, null); return repeatRate; });
+			Engine.Every (time, () => { Call (methodName, null); return repeatRate; }, (this, methodName));
 		}
+		public void CancelInvoke (string methodName) { Engine.timers.RemoveAll (t => (this, methodName).Equals (t.key)); }
+		public bool IsInvoking (string methodName) { return Engine.timers.Any (t => (this, methodName).Equals (t.key)); }
 		// Runs to the first yield now, then on after each WaitForSeconds of scaled time, or next frame.
 		public void StartCoroutine (IEnumerator routine) {
 			Func<float> step = () => !routine.MoveNext () ? -1 : routine.Current is WaitForSeconds ? ((WaitForSeconds) routine.Current).seconds : 0;

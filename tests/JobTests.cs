@@ -160,6 +160,11 @@ public class JobTests {
 		Run ("wait 2");
 		Assert.True (Sees ("joystick") && Sees ("GUI"));
 		Assert.False (GameObject.Find ("wakeCamera"));
+		// A player without a default animation keeps them hidden until Wake Up too.
+		Run ("esc", "wait 1", "tap Retry");
+		Program.player.animation.Stop ();
+		Run ("wait 1");
+		Assert.False (Sees ("joystick") || Sees ("GUI"));
 	}
 
 	[Fact]
@@ -182,7 +187,8 @@ public class JobTests {
 		Assert.True (Printed ("[Main Camera plays gameOver at pitch 0.17]") && Printed ("[player plays Death]"));
 		Assert.False (Sees ("gameOverDialog"));
 		Run ("wait 3");
-		Assert.True (Sees ("gameOverDialog") && Printed ("[ad 3 shows]"));
+		Assert.True (Sees ("gameOverDialog"));
+		Assert.Single (Regex.Matches (output.ToString (), @"\[ad 3 shows\]"));
 		Assert.Equal (0, Time.timeScale);
 		Run ("tap Retry");
 		Assert.True (Sees ("HelpScreen"));
