@@ -5,15 +5,13 @@ public class LevelSelection : MonoBehaviour {
 	public int scoreMultiplier= 1200;
 
 	void Start () {
-		int score = Preferences.Instance.Score;
-		Renderer[] rr = transform.GetComponentsInChildren< Renderer >( );
 		foreach(Transform child in transform){
 			// Cleared first, so only unlocked buttons end up with a message name.
 			child.GetComponent<tk2dButton>().messageNameTU = string.Empty;
 			
 			// Child names must be plain level numbers, e.g. "3"; anything else makes int.Parse
 			// throw.
-			int number = int.Parse( child.name.ToString());
+			int number = int.Parse( child.name);
 			if(number<=Preferences.Instance.LevelUnlock)	
 				{
 				string levelLock= "Level"+number.ToString();

@@ -62,7 +62,7 @@ public class SceneUI : MonoBehaviour {
 	void Timer() {
 		if (remainingTime > 0) {
 			// The mesh text must hold an integer string, or int.Parse throws.
-			remainingTime = int.Parse (timerMesh.GetComponent<tk2dTextMesh> ().text.ToString ());
+			remainingTime = int.Parse (timerMesh.GetComponent<tk2dTextMesh> ().text);
 			remainingTime--;
 			timerMesh.GetComponent<tk2dTextMesh> ().text = remainingTime.ToString ();}
 		
